@@ -349,6 +349,33 @@ namespace formMain
 			this.Close();
 		}
 
+		
+		/// <summary>
+		/// Checks the signed file, that it exists, and the output name before verifying.
+		/// </summary>
+		public void BitBtn4Click(System.Object Sender)
+		{
+			if (System.String.CompareOrdinal(Edit1.Text, "") == 0)
+			{
+				Dialogs.ShowMessage("HATA: Doğrulanacak dosya seçimi yapılmamış...");
+				Edit1.SetFocus();
+			}
+			else if (!SysUtils.FileExists(Edit1.Text))
+			{
+				Dialogs.ShowMessage("HATA: Doğrulanacak dosya bulunamadı.Lütfen dosya seçimi yapınız");
+				Edit1.SetFocus();
+			}
+			else if (System.String.CompareOrdinal(Edit2.Text, "") == 0)
+			{
+				Dialogs.ShowMessage("HATA: Belgenin yazılacağı dosya adı belirtilmemiş...");
+				Edit2.SetFocus();
+			}
+			else
+			{
+				Dogrula();
+			}
+		}
+
 		#endregion
 		
 		#region User code
@@ -596,6 +623,113 @@ namespace formMain
 			Ay.Free();
 			Result = imzalandiMi;
 			return Result;
+		}
+
+		
+		/// <summary>
+		/// Verifies the signature in Edit1's file against the root certificates. Only a valid
+		/// signature fills DM1's verification fields and opens the verification form; the document
+		/// inside is written to Edit2.Text only when that form leaves DogrulamaSonuc = 1.
+		/// </summary>
+		public void Dogrula()
+		{
+			string CrtDosyaAdi;
+			ActiveX_IMZA_APILib.KartImzaP11Class Kart;
+			short NoError;
+			int i;
+			object baglanti;  //imza datasi
+			string satir;
+			UntSignaXSettings.TSignaXSettings Ay;
+			bool olmayan;
+			
+			MesajKonsol.Lines.Clear();
+			MesajKonsol.Lines.Append("Belge doğrulanıyor");
+			MesajKonsol.Lines.Append("Belge adı: " + Edit1.Text);
+			CrtDosyaAdi = SysUtils.ExtractFilePath(Borland.Vcl.Units.Forms.Application.ExeName) + "crt\\";
+			Kart = new ActiveX_IMZA_APILib.KartImzaP11Class();
+			Kart.imzaNesnesiOlustur();
+			Ay = new UntSignaXSettings.TSignaXSettings(SysUtils.ExtractFilePath(Borland.Vcl.Units.Forms.Application.ExeName) + "SignaxSet.ini");
+			Ay.Oku();
+			olmayan = false;
+			for (i = 0; i < DataModule1.Units.DataModule1.DM1.SertifikaList.Count; i++)
+			{
+				satir = DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i);
+				NoError = Kart.ISLEM_TAMAM;
+				if (System.String.CompareOrdinal(Copy(satir, 1, 1), "N") == 0)
+				{
+					NoError = Kart.kokSertifikaDosyadanYukle(CrtDosyaAdi + Copy(satir, 3, satir.Length - 2));
+				}
+				if (System.String.CompareOrdinal(Copy(satir, 1, 1), "B") == 0)
+				{
+					NoError = Kart.kokSertifikaBase64DosyadanYukle(CrtDosyaAdi + Copy(satir, 3, satir.Length - 2));
+				}
+				if (NoError != Kart.ISLEM_TAMAM)
+				{
+					olmayan = true;
+				}
+			}
+			if (olmayan == false)
+			{
+				MesajKonsol.Lines.Append("Kök Sertifikalar başarıyla yüklendi.");
+			}
+			else
+			{
+				MesajKonsol.Lines.Append("Kök Sertifikalar yüklenirken hata oluştu.");
+			}
+			// ! Imzali dosyanin icerigi, Imzala'daki imzayiAl_VarOut gibi imza olarak verilir
+			baglanti = System.IO.File.ReadAllBytes(Edit1.Text);
+			NoError = Kart.imzaTekBasinaDogrula_VarInp(baglanti);
+			if (NoError == Kart.DOGRULAMA_SONUCU_IMZA_GECERLI)
+			{
+				MesajKonsol.Lines.Append("Doğrulama Sonucu imza geçerli.");
+				DataModule1.Units.DataModule1.DM1.DogrulananDosya = Edit1.Text;
+				DataModule1.Units.DataModule1.DM1.YazilacakDosya = Edit2.Text;
+				DataModule1.Units.DataModule1.DM1.imzalayan = Kart.imzadanSertifikaSahibiIsimAl(baglanti);
+				MesajKonsol.Lines.Append("İmza sertifika sahibi: " + DataModule1.Units.DataModule1.DM1.imzalayan);
+				DataModule1.Units.DataModule1.DM1.imzaEPosta = Kart.imzadanSertifikaSahibiEPostaAdresiAl(baglanti);
+				DataModule1.Units.DataModule1.DM1.imzaKokIsim = Kart.imzadanSertifikaKokIsimAl(baglanti);
+				MesajKonsol.Lines.Append("Sertifika Kök İsim: " + DataModule1.Units.DataModule1.DM1.imzaKokIsim);
+				DataModule1.Units.DataModule1.DM1.imzaAmac = Kart.imzadanSertifikaKullanimAmaciAl(baglanti);
+				DataModule1.Units.DataModule1.DM1.imzaSeriNo = Kart.imzadanSertifikaninSeriNumarasiniAl(baglanti);
+				DataModule1.Units.DataModule1.DM1.imzaZamani = Kart.imzadanOlusturmaZamaniAl(baglanti);
+				MesajKonsol.Lines.Append("İmza oluşturma zamanı: " + DataModule1.Units.DataModule1.DM1.imzaZamani);
+				// 999: OCSP is off in SignaxSet.ini, and the verification form says so.
+				DataModule1.Units.DataModule1.DM1.imzaOCSPSonucu = 999;
+				if (Ay.OCSPAktif)
+				{
+					DataModule1.Units.DataModule1.DM1.imzaOCSPSonucu = Kart.imzadanSertifikaOCSPSorgusuYap(baglanti);
+					MesajKonsol.Lines.Append("OCSP sonucu: " + SysUtils.IntToStr(DataModule1.Units.DataModule1.DM1.imzaOCSPSonucu));
+				}
+				DataModule1.Units.DataModule1.DM1.DogrulamaSonuc = 0;
+				formImzaDogrula.Units.formImzaDogrula.frmImzaDogrula = new formImzaDogrula.TfrmImzaDogrula(this);
+				try
+				{
+					formImzaDogrula.Units.formImzaDogrula.frmImzaDogrula.ShowModal();
+				}
+				finally
+				{
+					((TControl) formImzaDogrula.Units.formImzaDogrula.frmImzaDogrula).Free();
+				}
+				if (DataModule1.Units.DataModule1.DM1.DogrulamaSonuc == 1)
+				{
+					NoError = Kart.imzadanOrijinalVeriyiDosyayaYaz(baglanti, Edit2.Text);
+					if (NoError == Kart.ISLEM_TAMAM)
+					{
+						MesajKonsol.Lines.Append("Belge yazıldı: " + Edit2.Text);
+					}
+					else
+					{
+						MesajKonsol.Lines.Append("Belge yazılamadı. Neden: " + SysUtils.IntToStr(NoError));
+					}
+				}
+			}
+			else
+			{
+				MesajKonsol.Lines.Append("Doğrulama işleminde sorun oluştu. Neden: " + SysUtils.IntToStr(NoError));
+			}
+			Kart.bellekTemizle();
+			TObjectHelper.Free(Kart);
+			Ay.Free();
 		}
 
 		

@@ -1,0 +1,4 @@
+object DM1: TDM1
+  OnCreate = DataModuleCreate
+  OnDestroy = DataModuleDestroy
+end
