@@ -59,7 +59,6 @@ namespace ActiveX_IMZA_APILib
 			return dene(KUTUPHANE_HATASI, () =>
 			{
 				kutuphane = fabrikalar.Pkcs11LibraryFactory.LoadPkcs11Library(fabrikalar, yol(dll), AppType.MultiThreaded);
-				slotlar = kutuphane.GetSlotList(SlotsType.WithTokenPresent);
 				return ISLEM_TAMAM;
 			});
 		}
