@@ -28,14 +28,25 @@ namespace Tests
 		[Fact]
 		public void KomutSatiriKipleri()
 		{
-			TfrmMain imzala = AnaForm("/belgeler/rapor.xml", "", "imzala");
+			TfrmMain imzala = AnaForm("/belgeler/rapor.xml", "/belgeler/imzali.dim", "imzala");
 			Assert.Equal(1, imzala.RadioGroup1.ItemIndex);
-			Assert.Equal("/belgeler/rapor.dim", imzala.Edit2.Text);
-			TfrmMain dogrula = AnaForm("/belgeler/rapor.dim", "", "DOGRULA");
+			Assert.Equal("/belgeler/imzali.dim", imzala.Edit2.Text);
+			TfrmMain dogrula = AnaForm(Belge(), "/belgeler/cikti.txt", "DOGRULA");
 			Assert.Equal(0, dogrula.RadioGroup1.ItemIndex);
 			Assert.True(dogrula.BitBtn4.Enabled);
 			Assert.False(dogrula.BitBtn3.Enabled);
-			Assert.Equal("", dogrula.Edit2.Text);
+			Assert.Equal("/belgeler/cikti.txt", dogrula.Edit2.Text);
+			// Enter, handed to the focused control as the message loop hands a key down, presses the
+			// default Doğrula, which finds the output name and starts verifying.
+			dogrula.Show();
+			Application.DoEvents();
+			Assert.Equal(0, Pencereler(() =>
+			{
+				Message enter = Message.Create(dogrula.ActiveControl.Handle, 0x100, (System.IntPtr)Keys.Enter, System.IntPtr.Zero);
+				dogrula.ActiveControl.PreProcessMessage(ref enter);
+			}));
+			Assert.StartsWith("Belge doğrulanıyor", Gunluk(dogrula));
+			dogrula.Close();
 			TfrmMain otomatik = AnaForm("/belgeler/rapor.xml", "", "OTOMATIKIMZALA");
 			Assert.True(otomatik.Edit1.ReadOnly);
 			Assert.False(otomatik.RadioGroup1.Enabled || otomatik.BitBtn2.Enabled || otomatik.BitBtn4.Enabled || otomatik.BitBtn7.Enabled);

@@ -122,9 +122,8 @@ namespace Tests
 			string cikti = Path.ChangeExtension(belge, ".txt");
 			Ayarla(true);
 			Imzala(belge, "1234").Close();
-			TfrmMain ana = AnaForm(Path.ChangeExtension(belge, ".dim"), "", "DOGRULA");
+			TfrmMain ana = AnaForm(Path.ChangeExtension(belge, ".dim"), cikti, "DOGRULA");
 			ana.Show();
-			ana.Edit2.Text = cikti;
 			Assert.Equal(1, Pencereler(ana.BitBtn4.PerformClick, f =>
 			{
 				bilgiler = Satirlar(((TfrmImzaDogrula)f).ListView1);

@@ -101,7 +101,7 @@ namespace Tests
 		/// </summary>
 		public static formMain.TfrmMain Imzala(string Dosya, string Pin, string Kip = "IMZALA", int Sira = 0)
 		{
-			formMain.TfrmMain ana = AnaForm(Dosya, "", Kip);
+			formMain.TfrmMain ana = AnaForm(Dosya, Path.ChangeExtension(Dosya, ".dim"), Kip);
 			ana.Show();
 			Pencereler(ana.BitBtn3.PerformClick, f =>
 			{

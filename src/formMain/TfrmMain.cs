@@ -329,16 +329,17 @@ namespace formMain
 				Edit1.Text = Sys.ParamStr(1);
 			}
 			
+			CiktiDosyaSet();
+			// Called directly so the button states match the mode even when no argument set
+			// ItemIndex.
+			RadioGroup1Click(Sender);
+			
 			if (Sys.ParamCount() > 1)
 			{
 				// Edit2 kismina dosyanin adini Parametre2
 				// parametre olarak atamak
 				Edit2.Text = Sys.ParamStr(2);
 			}
-			CiktiDosyaSet();
-			// Called directly so the button states match the mode even when no argument set
-			// ItemIndex.
-			RadioGroup1Click(Sender);
 			// Statusbarda uyarlama ve derleme numarasi belirtilmesi
 			StatusBar1.Panels.get_Items(0).Text = "Uyarlama: " + DataModule1.Units.DataModule1.DM1.UyarlamaStr + " Derleme: " + DataModule1.Units.DataModule1.DM1.DerlemeStr;
 		}

@@ -409,6 +409,14 @@ namespace Borland.Vcl
 
 	public class TToolButton : Button
 	{
+		/// <summary>
+		/// A VCL tool button never takes the focus, so Enter still reaches the form's default button.
+		/// </summary>
+		public TToolButton()
+		{
+			SetStyle(ControlStyles.Selectable, false);
+		}
+
 		public TToolButtonStyle Style
 		{
 			set
