@@ -31,20 +31,20 @@ namespace ActiveX_IMZA_APILib
 		public readonly short OCSP_SERTIFIKA_GECERLI = 66;
 
 		// Hata kodları (30-43) ve OCSP sonuçları (60-69); hataDetayNumarasiAl bunları ya da PKCS#11 hatasında CKR kodunu verir.
-		const short KUTUPHANE_HATASI = 30, SLOT_HATASI = 31, OTURUM_HATASI = 32, GIRIS_HATASI = 33, SERTIFIKA_HATASI = 34,
+		private const short KUTUPHANE_HATASI = 30, SLOT_HATASI = 31, OTURUM_HATASI = 32, GIRIS_HATASI = 33, SERTIFIKA_HATASI = 34,
 			DOSYA_HATASI = 35, KOK_BULUNAMADI = 36, SURE_DISI = 37, IMZA_OKUNAMADI = 38, IMZA_GECERSIZ = 39, ANAHTAR_YOK = 40,
 			IMZA_YOK = 41, VERI_YOK = 42, IMZA_OLUSTURULAMADI = 43,
 			OCSP_ADRES_YOK = 60, OCSP_BAGLANTI_YOK = 61, OCSP_YANIT_GECERSIZ = 62, OCSP_IPTAL = 67, OCSP_BILINMIYOR = 68, OCSP_KOK_YOK = 69;
 
-		static readonly string[] kullanimAdlari = { "Sayısal İmza", "İnkâr Edilemezlik", "Anahtar Şifreleme", "Veri Şifreleme",
+		private static readonly string[] kullanimAdlari = { "Sayısal İmza", "İnkâr Edilemezlik", "Anahtar Şifreleme", "Veri Şifreleme",
 			"Anahtar Anlaşması", "Sertifika İmzalama", "SİL İmzalama", "Yalnız Şifreleme", "Yalnız Şifre Çözme" };
 
-		IPkcs11Library kutuphane;
-		List<ISlot> slotlar = new List<ISlot>();
-		Dictionary<short, ISession> oturumlar = new Dictionary<short, ISession>();
-		List<X509Certificate> koklar = new List<X509Certificate>();
-		byte[] imza;
-		int hataDetay;
+		private IPkcs11Library kutuphane;
+		private List<ISlot> slotlar = new List<ISlot>();
+		private Dictionary<short, ISession> oturumlar = new Dictionary<short, ISession>();
+		private List<X509Certificate> koklar = new List<X509Certificate>();
+		private byte[] imza;
+		private int hataDetay;
 
 		public void imzaNesnesiOlustur()
 		{
@@ -88,29 +88,53 @@ namespace ActiveX_IMZA_APILib
 			return dene(OTURUM_HATASI, () =>
 			{
 				if (!oturumlar.ContainsKey(slot))
+				{
 					oturumlar[slot] = slotlar[slot].OpenSession(SessionType.ReadOnly);
+				}
 				return ISLEM_TAMAM;
 			});
 		}
 
 		public short akilliKartOturumKapat(short slot)
 		{
-			try { oturumlar[slot].CloseSession(); return ISLEM_TAMAM; }
-			catch (Exception e) { return hata(OTURUM_HATASI, e); }
-			finally { oturumlar.Remove(slot); }
+			try
+			{
+				oturumlar[slot].CloseSession();
+				return ISLEM_TAMAM;
+			}
+			catch (Exception e)
+			{
+				return hata(OTURUM_HATASI, e);
+			}
+			finally
+			{
+				oturumlar.Remove(slot);
+			}
 		}
 
 		public short akilliKartLogin(short slot, string pin)
 		{
-			try { oturumlar[slot].Login(CKU.CKU_USER, pin); }
-			catch (Pkcs11Exception e) when (e.RV == CKR.CKR_USER_ALREADY_LOGGED_IN) { }
-			catch (Exception e) { return hata(GIRIS_HATASI, e); }
+			try
+			{
+				oturumlar[slot].Login(CKU.CKU_USER, pin);
+			}
+			catch (Pkcs11Exception e) when (e.RV == CKR.CKR_USER_ALREADY_LOGGED_IN)
+			{
+			}
+			catch (Exception e)
+			{
+				return hata(GIRIS_HATASI, e);
+			}
 			return ISLEM_TAMAM;
 		}
 
 		public short akilliKartLogout(short slot)
 		{
-			return dene(GIRIS_HATASI, () => { oturumlar[slot].Logout(); return ISLEM_TAMAM; });
+			return dene(GIRIS_HATASI, () =>
+			{
+				oturumlar[slot].Logout();
+				return ISLEM_TAMAM;
+			});
 		}
 
 		public short akilliKartKalanPINDenemeHakSayisiAl(short slot)
@@ -127,8 +151,14 @@ namespace ActiveX_IMZA_APILib
 		{
 			short sonuc;
 			foreach (short slot in oturumlar.Keys.ToList())
+			{
 				akilliKartOturumKapat(slot);
-			sonuc = dene(KUTUPHANE_HATASI, () => { kutuphane?.Dispose(); return ISLEM_TAMAM; });
+			}
+			sonuc = dene(KUTUPHANE_HATASI, () =>
+			{
+				kutuphane?.Dispose();
+				return ISLEM_TAMAM;
+			});
 			kutuphane = null;
 			slotlar.Clear();
 			return sonuc;
@@ -180,14 +210,19 @@ namespace ActiveX_IMZA_APILib
 				imzaci = new X509Certificate(nesne[1].GetValueAsByteArray());
 				anahtar = oturum.FindAllObjects(sablon(oturum, CKO.CKO_PRIVATE_KEY, nesne[0].GetValueAsByteArray())).FirstOrDefault();
 				if (anahtar == null)
+				{
 					return -hata(ANAHTAR_YOK);
+				}
 				uretici.AddSignerInfoGenerator(new SignerInfoGeneratorBuilder().Build(new KartImzalayici { oturum = oturum, anahtar = anahtar }, imzaci));
 				uretici.AddCertificates(CollectionUtilities.CreateStore(new[] { imzaci }));
 				imza = uretici.Generate(new CmsProcessableByteArray(File.ReadAllBytes(yol(dosya))),
 					secenek == ORIJINAL_VERI_IMZA_SONUCUNDA_BULUNSUN).GetEncoded(Asn1Encodable.Der);
 				return imza.Length;
 			}
-			catch (Exception e) { return -hata(IMZA_OLUSTURULAMADI, e); }
+			catch (Exception e)
+			{
+				return -hata(IMZA_OLUSTURULAMADI, e);
+			}
 		}
 
 		public object imzayiAl_VarOut()
@@ -198,8 +233,14 @@ namespace ActiveX_IMZA_APILib
 		public short bellektekiImzayiDosyayaYaz(string dosya)
 		{
 			if (imza == null)
+			{
 				return hata(IMZA_YOK);
-			return dene(DOSYA_HATASI, () => { File.WriteAllBytes(yol(dosya), imza); return ISLEM_TAMAM; });
+			}
+			return dene(DOSYA_HATASI, () =>
+			{
+				File.WriteAllBytes(yol(dosya), imza);
+				return ISLEM_TAMAM;
+			});
 		}
 
 		public string imzadanOlusturmaZamaniAl(object imza)
@@ -221,13 +262,20 @@ namespace ActiveX_IMZA_APILib
 					sonuc = IMZA_GECERSIZ;
 					sertifika = cms.GetCertificates().EnumerateMatches(imzaci.SignerID).First();
 					if (!imzaci.Verify(sertifika))
+					{
 						return hata(sonuc);
+					}
 					if ((sonuc = sertifikaDogrula(sertifika)) != SERTIFIKA_GECERLI)
+					{
 						return sonuc;
+					}
 				}
 				return sonuc == SERTIFIKA_GECERLI ? DOGRULAMA_SONUCU_IMZA_GECERLI : hata(sonuc);
 			}
-			catch (Exception e) { return hata(sonuc, e); }
+			catch (Exception e)
+			{
+				return hata(sonuc, e);
+			}
 		}
 
 		public short imzadanSertifikaOCSPSorgusuYap(object imza)
@@ -243,157 +291,273 @@ namespace ActiveX_IMZA_APILib
 			{
 				cms = cmsAl(imza);
 				if (cms.SignedContent == null)
+				{
 					return hata(VERI_YOK);
+				}
 				kod = DOSYA_HATASI;
 				using (FileStream akis = File.Create(yol(dosya)))
+				{
 					cms.SignedContent.Write(akis);
+				}
 				return ISLEM_TAMAM;
 			}
-			catch (Exception e) { return hata(kod, e); }
+			catch (Exception e)
+			{
+				return hata(kod, e);
+			}
 		}
 
 		// Karttaki ve imzadaki sertifikanın alanları
-		public string sertifikaninSeriNumarasiniAl(short slot, short sertifika) { return alan(slot, sertifika, seriNo); }
-		public string sertifikaSahibiIsimAl(short slot, short sertifika) { return alan(slot, sertifika, sahipIsim); }
-		public string sertifikaSahibiTanimlayiciNumarasiAl(short slot, short sertifika) { return alan(slot, sertifika, c => ad(c.SubjectDN, X509Name.SerialNumber)); }
-		public string sertifikaSahibiKurumAl(short slot, short sertifika) { return alan(slot, sertifika, c => ad(c.SubjectDN, X509Name.O)); }
-		public string sertifikaSahibiKurumsalBirimAl(short slot, short sertifika) { return alan(slot, sertifika, c => ad(c.SubjectDN, X509Name.OU)); }
-		public string sertifikaSahibiSehirAl(short slot, short sertifika) { return alan(slot, sertifika, c => ad(c.SubjectDN, X509Name.L)); }
-		public string sertifikaSahibiUlkeKoduAl(short slot, short sertifika) { return alan(slot, sertifika, c => ad(c.SubjectDN, X509Name.C)); }
-		public string sertifikaSahibiEPostaAdresiAl(short slot, short sertifika) { return alan(slot, sertifika, ePosta); }
-		public string sertifikaKokIsimAl(short slot, short sertifika) { return alan(slot, sertifika, kokIsim); }
-		public string sertifikaKokKurumAl(short slot, short sertifika) { return alan(slot, sertifika, c => ad(c.IssuerDN, X509Name.O)); }
-		public string sertifikaKokKurumsalBirimAl(short slot, short sertifika) { return alan(slot, sertifika, c => ad(c.IssuerDN, X509Name.OU)); }
-		public string sertifikaKokUlkeKoduAl(short slot, short sertifika) { return alan(slot, sertifika, c => ad(c.IssuerDN, X509Name.C)); }
-		public string sertifikaGecerlilikBaslangicZamaniAl(short slot, short sertifika) { return alan(slot, sertifika, c => tarih(c.NotBefore)); }
-		public string sertifikaGecerlilikBitisZamaniAl(short slot, short sertifika) { return alan(slot, sertifika, c => tarih(c.NotAfter)); }
-		public string sertifikaKullanimAmaciAl(short slot, short sertifika) { return alan(slot, sertifika, kullanimAmaci); }
-		public string sertifikaIlkeNumarasiAl(short slot, short sertifika) { return alan(slot, sertifika, ilkeNo); }
-		public string imzadanSertifikaSahibiIsimAl(object imza) { return alan(imza, sahipIsim); }
-		public string imzadanSertifikaKokIsimAl(object imza) { return alan(imza, kokIsim); }
-		public string imzadanSertifikaSahibiEPostaAdresiAl(object imza) { return alan(imza, ePosta); }
-		public string imzadanSertifikaKullanimAmaciAl(object imza) { return alan(imza, kullanimAmaci); }
-		public string imzadanSertifikaninSeriNumarasiniAl(object imza) { return alan(imza, seriNo); }
+		public string sertifikaninSeriNumarasiniAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, seriNo);
+		}
+
+		public string sertifikaSahibiIsimAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, sahipIsim);
+		}
+
+		public string sertifikaSahibiTanimlayiciNumarasiAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, c => ad(c.SubjectDN, X509Name.SerialNumber));
+		}
+
+		public string sertifikaSahibiKurumAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, c => ad(c.SubjectDN, X509Name.O));
+		}
+
+		public string sertifikaSahibiKurumsalBirimAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, c => ad(c.SubjectDN, X509Name.OU));
+		}
+
+		public string sertifikaSahibiSehirAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, c => ad(c.SubjectDN, X509Name.L));
+		}
+
+		public string sertifikaSahibiUlkeKoduAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, c => ad(c.SubjectDN, X509Name.C));
+		}
+
+		public string sertifikaSahibiEPostaAdresiAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, ePosta);
+		}
+
+		public string sertifikaKokIsimAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, kokIsim);
+		}
+
+		public string sertifikaKokKurumAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, c => ad(c.IssuerDN, X509Name.O));
+		}
+
+		public string sertifikaKokKurumsalBirimAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, c => ad(c.IssuerDN, X509Name.OU));
+		}
+
+		public string sertifikaKokUlkeKoduAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, c => ad(c.IssuerDN, X509Name.C));
+		}
+
+		public string sertifikaGecerlilikBaslangicZamaniAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, c => tarih(c.NotBefore));
+		}
+
+		public string sertifikaGecerlilikBitisZamaniAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, c => tarih(c.NotAfter));
+		}
+
+		public string sertifikaKullanimAmaciAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, kullanimAmaci);
+		}
+
+		public string sertifikaIlkeNumarasiAl(short slot, short sertifika)
+		{
+			return alan(slot, sertifika, ilkeNo);
+		}
+
+		public string imzadanSertifikaSahibiIsimAl(object imza)
+		{
+			return alan(imza, sahipIsim);
+		}
+
+		public string imzadanSertifikaKokIsimAl(object imza)
+		{
+			return alan(imza, kokIsim);
+		}
+
+		public string imzadanSertifikaSahibiEPostaAdresiAl(object imza)
+		{
+			return alan(imza, ePosta);
+		}
+
+		public string imzadanSertifikaKullanimAmaciAl(object imza)
+		{
+			return alan(imza, kullanimAmaci);
+		}
+
+		public string imzadanSertifikaninSeriNumarasiniAl(object imza)
+		{
+			return alan(imza, seriNo);
+		}
 
 		public int sertifikaAnahtarUzunluguAl(short slot, short sertifika)
 		{
 			return dene(SERTIFIKA_HATASI, () => ((RsaKeyParameters)sertifikaAl(slot, sertifika).GetPublicKey()).Modulus.BitLength, 0);
 		}
 
-		short hata(short kod, Exception e = null)
+		private short hata(short kod, Exception e = null)
 		{
 			hataDetay = e is Pkcs11Exception p ? (int)p.RV : kod;
 			return kod;
 		}
 
 		// Hatada ayrıntıyı saklar, hatadaDonus'u (yoksa kodu) döndürür
-		T dene<T>(short kod, Func<T> islem, T hatadaDonus)
+		private T dene<T>(short kod, Func<T> islem, T hatadaDonus)
 		{
-			try { return islem(); }
-			catch (Exception e) { hata(kod, e); return hatadaDonus; }
+			try
+			{
+				return islem();
+			}
+			catch (Exception e)
+			{
+				hata(kod, e);
+				return hatadaDonus;
+			}
 		}
 
-		short dene(short kod, Func<short> islem)
+		private short dene(short kod, Func<short> islem)
 		{
 			return dene(kod, islem, kod);
 		}
 
-		static string yol(string dosya)
+		private static string yol(string dosya)
 		{
 			return dosya.Replace('\\', Path.DirectorySeparatorChar);
 		}
 
-		static string tarih(DateTime zaman)
+		private static string tarih(DateTime zaman)
 		{
 			return zaman.ToLocalTime().ToString("dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 		}
 
-		short kokEkle(byte[] der)
+		private short kokEkle(byte[] der)
 		{
 			koklar.Add(new X509Certificate(der));
 			return ISLEM_TAMAM;
 		}
 
 		// Sertifika nesneleri [CKA_ID, CKA_VALUE]: kimliğe göre sıralı ki sıra her oturumda aynı olsun
-		List<List<IObjectAttribute>> sertifikaNesneleri(short slot)
+		private List<List<IObjectAttribute>> sertifikaNesneleri(short slot)
 		{
 			ISession oturum = oturumlar[slot];
 			return oturum.FindAllObjects(sablon(oturum, CKO.CKO_CERTIFICATE)).Select(n => oturum.GetAttributeValue(n, new List<CKA> { CKA.CKA_ID, CKA.CKA_VALUE }))
 				.OrderBy(a => Hex.ToHexString(a[0].GetValueAsByteArray())).ToList();
 		}
 
-		static List<IObjectAttribute> sablon(ISession oturum, CKO sinif, params byte[][] kimlik)
+		private static List<IObjectAttribute> sablon(ISession oturum, CKO sinif, params byte[][] kimlik)
 		{
 			var f = oturum.Factories.ObjectAttributeFactory;
 			return kimlik.Select(k => f.Create(CKA.CKA_ID, k)).Append(f.Create(CKA.CKA_CLASS, sinif)).ToList();
 		}
 
-		X509Certificate sertifikaAl(short slot, short sertifika)
+		private X509Certificate sertifikaAl(short slot, short sertifika)
 		{
 			return new X509Certificate(sertifikaNesneleri(slot)[sertifika][1].GetValueAsByteArray());
 		}
 
-		static CmsSignedData cmsAl(object imza)
+		private static CmsSignedData cmsAl(object imza)
 		{
 			return new CmsSignedData((byte[])imza);
 		}
 
-		static X509Certificate imzaSertifikasi(object imza)
+		private static X509Certificate imzaSertifikasi(object imza)
 		{
 			CmsSignedData cms = cmsAl(imza);
 			return cms.GetCertificates().EnumerateMatches(cms.GetSignerInfos().GetSigners().First().SignerID).First();
 		}
 
-		string alan(short slot, short sertifika, Func<X509Certificate, string> deger)
+		private string alan(short slot, short sertifika, Func<X509Certificate, string> deger)
 		{
 			return dene(SERTIFIKA_HATASI, () => deger(sertifikaAl(slot, sertifika)) ?? throw new KeyNotFoundException(), "");
 		}
 
-		string alan(object imza, Func<X509Certificate, string> deger)
+		private string alan(object imza, Func<X509Certificate, string> deger)
 		{
 			return dene(SERTIFIKA_HATASI, () => deger(imzaSertifikasi(imza)) ?? throw new KeyNotFoundException(), "");
 		}
 
-		static string ad(X509Name isim, DerObjectIdentifier tur) { return isim.GetValueList(tur).FirstOrDefault(); }
-		static string sahipIsim(X509Certificate c) { return ad(c.SubjectDN, X509Name.CN); }
-		static string kokIsim(X509Certificate c) { return ad(c.IssuerDN, X509Name.CN); }
-		static string seriNo(X509Certificate c) { return Hex.ToHexString(c.SerialNumber.ToByteArrayUnsigned()).ToUpperInvariant(); }
+		private static string ad(X509Name isim, DerObjectIdentifier tur)
+		{
+			return isim.GetValueList(tur).FirstOrDefault();
+		}
 
-		static string ePosta(X509Certificate c)
+		private static string sahipIsim(X509Certificate c)
+		{
+			return ad(c.SubjectDN, X509Name.CN);
+		}
+
+		private static string kokIsim(X509Certificate c)
+		{
+			return ad(c.IssuerDN, X509Name.CN);
+		}
+
+		private static string seriNo(X509Certificate c)
+		{
+			return Hex.ToHexString(c.SerialNumber.ToByteArrayUnsigned()).ToUpperInvariant();
+		}
+
+		private static string ePosta(X509Certificate c)
 		{
 			return ad(c.SubjectDN, X509Name.EmailAddress) ?? c.GetSubjectAlternativeNames()?
 				.Where(n => (int)n[0] == GeneralName.Rfc822Name).Select(n => n[1].ToString()).FirstOrDefault();
 		}
 
 		// Çağıran UTF8Decode((AnsiString)s) yaptığından UTF-8 baytları, her biri bir karakter olarak döner
-		static string kullanimAmaci(X509Certificate c)
+		private static string kullanimAmaci(X509Certificate c)
 		{
 			bool[] bitler = c.GetKeyUsage();
 			return new string(Encoding.UTF8.GetBytes(string.Join(", ", kullanimAdlari.Where((a, i) => i < bitler.Length && bitler[i])))
 				.Select(b => (char)b).ToArray());
 		}
 
-		static string ilkeNo(X509Certificate c)
+		private static string ilkeNo(X509Certificate c)
 		{
 			return CertificatePolicies.GetInstance(c.GetExtensionParsedValue(X509Extensions.CertificatePolicies))?.GetPolicyInformation()[0].PolicyIdentifier.Id;
 		}
 
 		// Sertifikayı veren yüklü kök: DN eşit ve sertifikanın imzası kökün anahtarıyla doğrulanıyor
-		X509Certificate kokBul(X509Certificate c)
+		private X509Certificate kokBul(X509Certificate c)
 		{
 			return koklar.FirstOrDefault(k => k.SubjectDN.Equivalent(c.IssuerDN) && c.IsSignatureValid(k.GetPublicKey()));
 		}
 
-		short sertifikaDogrula(X509Certificate c)
+		private short sertifikaDogrula(X509Certificate c)
 		{
 			if (kokBul(c) == null)
+			{
 				return hata(KOK_BULUNAMADI);
+			}
 			if (!c.IsValidNow)
+			{
 				return hata(SURE_DISI);
+			}
 			return SERTIFIKA_GECERLI;
 		}
 
-		short ocspSorgula(X509Certificate c)
+		private short ocspSorgula(X509Certificate c)
 		{
 			X509Certificate kok = kokBul(c);
 			string adres;
@@ -407,11 +571,15 @@ namespace ActiveX_IMZA_APILib
 			short kod = OCSP_BAGLANTI_YOK;
 
 			if (kok == null)
+			{
 				return hata(OCSP_KOK_YOK);
+			}
 			adres = AuthorityInformationAccess.GetInstance(c.GetExtensionParsedValue(X509Extensions.AuthorityInfoAccess))?.GetAccessDescriptions()
 				.FirstOrDefault(a => a.AccessMethod.Equals(AccessDescription.IdADOcsp))?.AccessLocation.Name.ToString();
 			if (adres == null)
+			{
 				return hata(OCSP_ADRES_YOK);
+			}
 			kimlik = new CertificateID(CertificateID.DigestSha1, kok, c.SerialNumber);
 			istek.AddRequest(kimlik);
 			govde = istek.Generate().GetEncoded();
@@ -423,41 +591,86 @@ namespace ActiveX_IMZA_APILib
 				http.Timeout = http.ReadWriteTimeout = 5000;
 				http.KeepAlive = false;
 				using (Stream akis = http.GetRequestStream())
+				{
 					akis.Write(govde, 0, govde.Length);
+				}
 				using (WebResponse w = http.GetResponse())
+				{
 					w.GetResponseStream().CopyTo(yanit);
+				}
 				kod = OCSP_YANIT_GECERSIZ;
 				temel = new OcspResp(yanit.ToArray()).GetResponseObject() as BasicOcspResp;
 				tekYanit = temel?.Verify(kok.GetPublicKey()) == true ? temel.Responses.FirstOrDefault(r => r.GetCertID().Equals(kimlik)) : null;
 			}
-			catch (WebException e) when (e.Status == WebExceptionStatus.ProtocolError) { return hata(OCSP_YANIT_GECERSIZ, e); }
-			catch (Exception e) { return hata(kod, e); }
+			catch (WebException e) when (e.Status == WebExceptionStatus.ProtocolError)
+			{
+				return hata(OCSP_YANIT_GECERSIZ, e);
+			}
+			catch (Exception e)
+			{
+				return hata(kod, e);
+			}
 			if (tekYanit == null)
+			{
 				return hata(OCSP_YANIT_GECERSIZ);
+			}
 			if (tekYanit.GetCertStatus() == null)
+			{
 				return OCSP_SERTIFIKA_GECERLI;
+			}
 			return hata(tekYanit.GetCertStatus() is RevokedStatus ? OCSP_IPTAL : OCSP_BILINMIYOR);
 		}
 
 		// İmzalanacak baytlar bellekte toplanır, imza kartta C_Sign (CKM_SHA256_RSA_PKCS) ile atılır
-		class KartImzalayici : ISignatureFactory, IStreamCalculator<IBlockResult>, IBlockResult
+		private class KartImzalayici : ISignatureFactory, IStreamCalculator<IBlockResult>, IBlockResult
 		{
 			public ISession oturum;
 			public IObjectHandle anahtar;
-			MemoryStream veri;
+			private MemoryStream veri;
 
-			public object AlgorithmDetails { get { return new AlgorithmIdentifier(PkcsObjectIdentifiers.Sha256WithRsaEncryption, DerNull.Instance); } }
-			public Stream Stream { get { return veri; } }
-			public IStreamCalculator<IBlockResult> CreateCalculator() { veri = new MemoryStream(); return this; }
-			public IBlockResult GetResult() { return this; }
-			public int GetMaxResultLength() { return 1024; }
+			public object AlgorithmDetails
+			{
+				get
+				{
+					return new AlgorithmIdentifier(PkcsObjectIdentifiers.Sha256WithRsaEncryption, DerNull.Instance);
+				}
+			}
+
+			public Stream Stream
+			{
+				get
+				{
+					return veri;
+				}
+			}
+
+			public IStreamCalculator<IBlockResult> CreateCalculator()
+			{
+				veri = new MemoryStream();
+				return this;
+			}
+
+			public IBlockResult GetResult()
+			{
+				return this;
+			}
+
+			public int GetMaxResultLength()
+			{
+				return 1024;
+			}
 
 			public byte[] Collect()
 			{
 				return oturum.Sign(oturum.Factories.MechanismFactory.Create(CKM.CKM_SHA256_RSA_PKCS), anahtar, veri.ToArray());
 			}
 
-			public int Collect(byte[] hedef, int konum) { byte[] sonuc = Collect(); sonuc.CopyTo(hedef, konum); return sonuc.Length; }
+			public int Collect(byte[] hedef, int konum)
+			{
+				byte[] sonuc = Collect();
+				sonuc.CopyTo(hedef, konum);
+				return sonuc.Length;
+			}
 		}
 	}
 }

@@ -19,14 +19,11 @@ namespace Borland.Vcl
 
 	public enum TItemChange
 	{
-		ctText,
-		ctImage,
 		ctState
 	}
 
 	public enum TToolButtonStyle
 	{
-		tbsButton,
 		tbsSeparator
 	}
 
