@@ -389,28 +389,20 @@ namespace formMain
 		public bool Imzala(int SlotId, int CertNo, string Password)
 		{
 			bool Result = false;
-			string CrtDosyaAdi;
 			ActiveX_IMZA_APILib.KartImzaP11Class Kart;
 			short NoError;  //Yapilan fonksiyonun sonucu
-			int i;
-			int sonIndex;
 			int imzaBoyut;
 			object baglanti;  //imza datasi
-			string kisim1;
-			string kisim2;
 			string kokIsim;
 			string ilkeNo;
 			string imzaZaman;
 			string imzadaSertifikaBaslik;
 			UntSignaXSettings.TSignaXSettings Ay;  //Ayar dosyasini okumak icin
-			bool olmayan;
 			bool imzalandiMi = false;
 			
 			MesajKonsol.Lines.Clear();
 			MesajKonsol.Lines.Append("Belge imzalanıyor");
 			MesajKonsol.Lines.Append("Belge adı: " + Edit1.Text);
-			// yuklenecek certler icin
-			CrtDosyaAdi = SysUtils.ExtractFilePath(Borland.Vcl.Units.Forms.Application.ExeName) + "crt\\";
 			Kart = new ActiveX_IMZA_APILib.KartImzaP11Class();
 			Kart.imzaNesnesiOlustur();
 			Ay = new UntSignaXSettings.TSignaXSettings(SysUtils.ExtractFilePath(Borland.Vcl.Units.Forms.Application.ExeName) + "SignaxSet.ini");
@@ -424,46 +416,7 @@ namespace formMain
 				return false;
 			}
 			Kart.slotSayisiAl();
-			// Sertifikalarin yuklenebilmesi icin
-			olmayan = false;
-			
-			sonIndex = DataModule1.Units.DataModule1.DM1.SertifikaList.Count - 1;
-			i = 0;
-			if (sonIndex >= i)
-			{
-				sonIndex++;
-				do
-				{
-					// Each entry is "X?file": "N" or "B" selects the loader, the second character
-					// is skipped, and the rest is a file name under crt\. For example "B kok.crt"
-					// loads crt\kok.crt as Base64.
-					kisim1 = Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 1, 1);
-					kisim2 = Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 3, (DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i) ?? "").Length - 2);
-					if (System.String.CompareOrdinal(kisim1, "N") == 0)
-					{
-						NoError = Kart.kokSertifikaDosyadanYukle(CrtDosyaAdi + kisim2);
-					}
-					if (System.String.CompareOrdinal(kisim1, "B") == 0)
-					{
-						NoError = Kart.kokSertifikaBase64DosyadanYukle(CrtDosyaAdi + kisim2);
-					}
-					// A failed root certificate only sets olmayan. Signing still goes on, and only
-					// the logged message differs.
-					if (NoError != Kart.ISLEM_TAMAM)
-					{
-						olmayan = true;
-					}
-					i++;
-				} while (!(i == sonIndex));
-			}
-			if (olmayan == false)
-			{
-				MesajKonsol.Lines.Append("Kök Sertifikalar başarıyla yüklendi.");
-			}
-			else
-			{
-				MesajKonsol.Lines.Append("Kök Sertifikalar yüklenirken hata oluştu.");
-			}
+			KokSertifikalariYukle(Kart);
 			// Sertifika icin slot id'ye gore akilli kart sinifi
 			MesajKonsol.Lines.Append("Slot ismi: " + Kart.slotIsmiAl(Convert.ToInt16(SlotId)));
 			NoError = Kart.akilliKartOturumAc(Convert.ToInt16(SlotId));
@@ -628,46 +581,53 @@ namespace formMain
 
 		
 		/// <summary>
-		/// Verifies the signature in Edit1's file against the root certificates. Only a valid
-		/// signature fills DM1's verification fields and opens the verification form; the document
-		/// inside is written to Edit2.Text only when that form leaves DogrulamaSonuc = 1.
+		/// Loads the root certificates listed in DM1.SertifikaList from crt\ into Kart, and logs
+		/// whether every one of them loaded.
 		/// </summary>
-		public void Dogrula()
+		public void KokSertifikalariYukle(ActiveX_IMZA_APILib.KartImzaP11Class Kart)
 		{
 			string CrtDosyaAdi;
-			ActiveX_IMZA_APILib.KartImzaP11Class Kart;
 			short NoError;
 			int i;
-			object baglanti;  //imza datasi
-			string satir;
-			UntSignaXSettings.TSignaXSettings Ay;
+			int sonIndex;
+			string kisim1;
+			string kisim2;
 			bool olmayan;
 			
-			MesajKonsol.Lines.Clear();
-			MesajKonsol.Lines.Append("Belge doğrulanıyor");
-			MesajKonsol.Lines.Append("Belge adı: " + Edit1.Text);
+			// yuklenecek certler icin
 			CrtDosyaAdi = SysUtils.ExtractFilePath(Borland.Vcl.Units.Forms.Application.ExeName) + "crt\\";
-			Kart = new ActiveX_IMZA_APILib.KartImzaP11Class();
-			Kart.imzaNesnesiOlustur();
-			Ay = new UntSignaXSettings.TSignaXSettings(SysUtils.ExtractFilePath(Borland.Vcl.Units.Forms.Application.ExeName) + "SignaxSet.ini");
-			Ay.Oku();
+			NoError = Kart.ISLEM_TAMAM;
+			// Sertifikalarin yuklenebilmesi icin
 			olmayan = false;
-			for (i = 0; i < DataModule1.Units.DataModule1.DM1.SertifikaList.Count; i++)
+			
+			sonIndex = DataModule1.Units.DataModule1.DM1.SertifikaList.Count - 1;
+			i = 0;
+			if (sonIndex >= i)
 			{
-				satir = DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i);
-				NoError = Kart.ISLEM_TAMAM;
-				if (System.String.CompareOrdinal(Copy(satir, 1, 1), "N") == 0)
+				sonIndex++;
+				do
 				{
-					NoError = Kart.kokSertifikaDosyadanYukle(CrtDosyaAdi + Copy(satir, 3, satir.Length - 2));
-				}
-				if (System.String.CompareOrdinal(Copy(satir, 1, 1), "B") == 0)
-				{
-					NoError = Kart.kokSertifikaBase64DosyadanYukle(CrtDosyaAdi + Copy(satir, 3, satir.Length - 2));
-				}
-				if (NoError != Kart.ISLEM_TAMAM)
-				{
-					olmayan = true;
-				}
+					// Each entry is "X?file": "N" or "B" selects the loader, the second character
+					// is skipped, and the rest is a file name under crt\. For example "B kok.crt"
+					// loads crt\kok.crt as Base64.
+					kisim1 = Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 1, 1);
+					kisim2 = Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 3, (DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i) ?? "").Length - 2);
+					if (System.String.CompareOrdinal(kisim1, "N") == 0)
+					{
+						NoError = Kart.kokSertifikaDosyadanYukle(CrtDosyaAdi + kisim2);
+					}
+					if (System.String.CompareOrdinal(kisim1, "B") == 0)
+					{
+						NoError = Kart.kokSertifikaBase64DosyadanYukle(CrtDosyaAdi + kisim2);
+					}
+					// A failed root certificate only sets olmayan. Signing or verifying still goes
+					// on, and only the logged message differs.
+					if (NoError != Kart.ISLEM_TAMAM)
+					{
+						olmayan = true;
+					}
+					i++;
+				} while (!(i == sonIndex));
 			}
 			if (olmayan == false)
 			{
@@ -677,6 +637,29 @@ namespace formMain
 			{
 				MesajKonsol.Lines.Append("Kök Sertifikalar yüklenirken hata oluştu.");
 			}
+		}
+
+		
+		/// <summary>
+		/// Verifies the signature in Edit1's file against the root certificates. Only a valid
+		/// signature fills DM1's verification fields and opens the verification form; the document
+		/// inside is written to Edit2.Text only when that form leaves DogrulamaSonuc = 1.
+		/// </summary>
+		public void Dogrula()
+		{
+			ActiveX_IMZA_APILib.KartImzaP11Class Kart;
+			short NoError;
+			object baglanti;  //imza datasi
+			UntSignaXSettings.TSignaXSettings Ay;
+			
+			MesajKonsol.Lines.Clear();
+			MesajKonsol.Lines.Append("Belge doğrulanıyor");
+			MesajKonsol.Lines.Append("Belge adı: " + Edit1.Text);
+			Kart = new ActiveX_IMZA_APILib.KartImzaP11Class();
+			Kart.imzaNesnesiOlustur();
+			Ay = new UntSignaXSettings.TSignaXSettings(SysUtils.ExtractFilePath(Borland.Vcl.Units.Forms.Application.ExeName) + "SignaxSet.ini");
+			Ay.Oku();
+			KokSertifikalariYukle(Kart);
 			// ! Imzali dosyanin icerigi, Imzala'daki imzayiAl_VarOut gibi imza olarak verilir
 			baglanti = System.IO.File.ReadAllBytes(Edit1.Text);
 			NoError = Kart.imzaTekBasinaDogrula_VarInp(baglanti);
