@@ -17,6 +17,10 @@ namespace Tests
 			string bos = null;
 			bool ocsp = true;
 			int tip = -1;
+			UntSignaXSettings.TSignaXSettings ayar = new UntSignaXSettings.TSignaXSettings(Klasor + "SignaxSet.ini");
+			ayar.Oku();
+			ayar.ProxySunucu = "vekil.ornek.local";
+			ayar.Yaz();
 			TfrmMain ana = AnaForm();
 			Assert.Equal(2, Pencereler(() => ana.ToolButton2Click(null), f =>
 			{
@@ -32,6 +36,7 @@ namespace Tests
 			Assert.Equal("akisp11.dll", kutuphane);
 			Assert.Equal("", bos);
 			Assert.Contains("OCSPAktif=0", File.ReadAllLines(Klasor + "SignaxSet.ini"));
+			Assert.Contains("ProxySunucu=vekil.ornek.local", File.ReadAllLines(Klasor + "SignaxSet.ini"));
 			Assert.Equal(1, Pencereler(() => ana.ToolButton2Click(null), f =>
 			{
 				TfrmAyarlar ayarlar = (TfrmAyarlar)f;

@@ -70,6 +70,7 @@ namespace formAyarlar
 		{
 			UntSignaXSettings.TSignaXSettings uSignaXSettings;
 			uSignaXSettings = new UntSignaXSettings.TSignaXSettings(UygulamaDizini + "SignaxSet.ini");
+			uSignaXSettings.Oku();
 			uSignaXSettings.OCSPAktif = CheckBox1.Checked;
 			uSignaXSettings.AkilliKartTipi = RadioGroup1.ItemIndex;
 			uSignaXSettings.AkilliKartDLL = Edit1.Text;
