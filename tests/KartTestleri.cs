@@ -111,6 +111,14 @@ namespace Tests
 			Assert.EndsWith("UYARI: DOSYA İMZALANAMADI!", gunluk);
 			Assert.False(File.Exists(Path.ChangeExtension(belge, ".dim")));
 			ana.Close();
+			// The card signs, but the signature file cannot be written.
+			belge = Belge();
+			Directory.CreateDirectory(Path.ChangeExtension(belge, ".dim"));
+			ana = Imzala(belge, "1234");
+			gunluk = Gunluk(ana);
+			Assert.Contains("Login başarılı", gunluk);
+			Assert.EndsWith("UYARI: DOSYA İMZALANAMADI!", gunluk);
+			ana.Close();
 		}
 
 		[Fact]

@@ -487,9 +487,9 @@ namespace formMain
 						// ! bellek icinde tutma ve bunu dosyaya yazma tercihi
 						baglanti = Kart.imzayiAl_VarOut();
 						// ! Belleğin içinde tuttuğumuz imzayı alırız
-						Kart.bellektekiImzayiDosyayaYaz(Edit2.Text);
+						NoError = Kart.bellektekiImzayiDosyayaYaz(Edit2.Text);
 						// Imzayi dosyaya kaydeder
-						imzalandiMi = true;
+						imzalandiMi = (imzaBoyut > 0) && (NoError == Kart.ISLEM_TAMAM);
 						//---------------------------------------- imzadaki bilgileri alma ---
 						imzaZaman = Kart.imzadanOlusturmaZamaniAl(baglanti);
 						if (System.String.CompareOrdinal(imzaZaman, "") != 0)
