@@ -70,7 +70,7 @@ namespace DataModule1
 				bitis++;
 				do
 				{
-					if ((System.String.CompareOrdinal(Copy(SrtList.get_Strings(sf), 1, 2), "//") != 0) && (System.String.CompareOrdinal(SysUtils.Trim(SrtList.get_Strings(sf)), "") != 0))
+					if ((System.String.CompareOrdinal(Borland.Delphi.Units.System.Copy(SrtList.get_Strings(sf), 1, 2), "//") != 0) && (System.String.CompareOrdinal(SysUtils.Trim(SrtList.get_Strings(sf)), "") != 0))
 					{
 						SertifikaList.Append(SrtList.get_Strings(sf));
 					}
@@ -78,23 +78,6 @@ namespace DataModule1
 				} while (!(sf == bitis));
 			}
 			SrtList.Free();
-		}
-
-		/// <summary>
-		/// Delphi-style Copy with a 1-based index. It clamps count and returns "" for null or
-		/// out-of-range input, e.g. Copy("abcdef", 3, 10) gives "cdef".
-		/// </summary>
-		private static string Copy(string s, int index, int count)
-		{
-			if (s == null || index < 1 || index > s.Length || count <= 0)
-			{
-				return "";
-			}
-			if (count > s.Length - index + 1)
-			{
-				count = s.Length - index + 1;
-			}
-			return s.Substring(index - 1, count);
 		}
 
 		#endregion

@@ -610,8 +610,8 @@ namespace formMain
 					// Each entry is "X?file": "N" or "B" selects the loader, the second character
 					// is skipped, and the rest is a file name under crt\. For example "B kok.crt"
 					// loads crt\kok.crt as Base64.
-					kisim1 = Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 1, 1);
-					kisim2 = Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 3, (DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i) ?? "").Length - 2);
+					kisim1 = Sys.Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 1, 1);
+					kisim2 = Sys.Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 3, (DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i) ?? "").Length - 2);
 					if (System.String.CompareOrdinal(kisim1, "N") == 0)
 					{
 						NoError = Kart.kokSertifikaDosyadanYukle(CrtDosyaAdi + kisim2);
@@ -731,7 +731,7 @@ namespace formMain
 				// Dogrulanan dosyanin sonuna txt uzantisini ekle
 				dosyaPath = SysUtils.ExtractFilePath(Edit1.Text);
 				dosyaName = SysUtils.ExtractFileName(Edit1.Text);
-				dosyaName = Copy(dosyaName, 1, (dosyaName ?? "").Length - (SysUtils.ExtractFileExt(dosyaName) ?? "").Length);
+				dosyaName = Sys.Copy(dosyaName, 1, (dosyaName ?? "").Length - (SysUtils.ExtractFileExt(dosyaName) ?? "").Length);
 				Edit2.Text = dosyaPath + dosyaName + ".txt";
 			}
 			if (RadioGroup1.ItemIndex == 1 && System.String.CompareOrdinal(Edit1.Text, "") != 0)
@@ -740,26 +740,9 @@ namespace formMain
 				// uzantisina cevir
 				dosyaPath = SysUtils.ExtractFilePath(Edit1.Text);
 				dosyaName = SysUtils.ExtractFileName(Edit1.Text);
-				dosyaName = Copy(dosyaName, 1, (dosyaName ?? "").Length - (SysUtils.ExtractFileExt(dosyaName) ?? "").Length);
+				dosyaName = Sys.Copy(dosyaName, 1, (dosyaName ?? "").Length - (SysUtils.ExtractFileExt(dosyaName) ?? "").Length);
 				Edit2.Text = dosyaPath + dosyaName + ".dim";
 			}
-		}
-
-		/// <summary>
-		/// Delphi-style Copy with a 1-based index. It clamps count and returns "" for null or
-		/// out-of-range input.
-		/// </summary>
-		private static string Copy(string s, int index, int count)
-		{
-			if (s == null || index < 1 || index > s.Length || count <= 0)
-			{
-				return "";
-			}
-			if (count > s.Length - index + 1)
-			{
-				count = s.Length - index + 1;
-			}
-			return s.Substring(index - 1, count);
 		}
 		
 		#endregion
