@@ -71,7 +71,7 @@ namespace formMain
 			}
 			finally
 			{
-				((TControl) formProgramHakkinda.Units.formProgramHakkinda.frmProgramHakkinda).Free();
+				formProgramHakkinda.Units.formProgramHakkinda.frmProgramHakkinda.Free();
 			}
 		}
 
@@ -81,9 +81,7 @@ namespace formMain
 		/// </summary>
 		public void MesajKonsolChange(System.Object Sender)
 		{
-			System.String metin;
-			metin = MesajKonsol.Text;
-			MesajKonsol.SelStart = (metin == null) ? 0 : metin.Length;
+			MesajKonsol.SelStart = MesajKonsol.Text?.Length ?? 0;
 		}
 
 		
@@ -96,7 +94,7 @@ namespace formMain
 			}
 			finally
 			{
-				((TControl) formAyarlar.Units.formAyarlar.frmAyarlar).Free();
+				formAyarlar.Units.formAyarlar.frmAyarlar.Free();
 			}
 		}
 
@@ -110,7 +108,7 @@ namespace formMain
 			}
 			finally
 			{
-				((TControl) formSertifikalar.Units.formSertifikalar.frmSertifikalar).Free();
+				formSertifikalar.Units.formSertifikalar.frmSertifikalar.Free();
 			}
 		}
 
@@ -155,7 +153,7 @@ namespace formMain
 				}
 				finally
 				{
-					((TControl) formImzaAt.Units.formImzaAt.frmImzaAt).Free();
+					formImzaAt.Units.formImzaAt.frmImzaAt.Free();
 				}
 				if (DataModule1.Units.DataModule1.DM1.SertifikaSecildi)
 				{
@@ -168,7 +166,7 @@ namespace formMain
 					}
 					finally
 					{
-						((TControl) formPinGir.Units.formPinGir.frmPinGir).Free();
+						formPinGir.Units.formPinGir.frmPinGir.Free();
 					}
 					if (System.String.CompareOrdinal(DataModule1.Units.DataModule1.DM1.PinKodu, "") != 0)
 					{
@@ -206,9 +204,7 @@ namespace formMain
 		public void BitBtn2Click(System.Object Sender)
 		{
 			// Filtre secme islemiyle alakali islemler
-			int sf;
-			sf = RadioGroup1.ItemIndex;
-			switch (sf)
+			switch (RadioGroup1.ItemIndex)
 			{
 				// Verify mode lists .dim first. Sign mode lists all files first.
 				case 0 : 
@@ -253,7 +249,7 @@ namespace formMain
 				}
 				finally
 				{
-					((TControl) formXMLGoruntuleme.Units.formXMLGoruntuleme.frmXMLGoruntuleme).Free();
+					formXMLGoruntuleme.Units.formXMLGoruntuleme.frmXMLGoruntuleme.Free();
 				}
 			}
 		}
@@ -388,7 +384,6 @@ namespace formMain
 		/// </summary>
 		public bool Imzala(int SlotId, int CertNo, string Password)
 		{
-			bool Result = false;
 			ActiveX_IMZA_APILib.KartImzaP11Class Kart;
 			short NoError;  //Yapilan fonksiyonun sonucu
 			int imzaBoyut;
@@ -575,8 +570,7 @@ namespace formMain
 			// ! Akilli kart sinifindan referansi dusuruyorum. free java ' nin garbage collector'u gibi
 			TObjectHelper.Free(Kart);
 			Ay.Free();
-			Result = imzalandiMi;
-			return Result;
+			return imzalandiMi;
 		}
 
 		
@@ -590,8 +584,8 @@ namespace formMain
 			short NoError;
 			int i;
 			int sonIndex;
-			string kisim1;
-			string kisim2;
+			string sertifikaTipi;
+			string sertifikaAdi;
 			bool olmayan;
 			
 			// yuklenecek certler icin
@@ -610,15 +604,15 @@ namespace formMain
 					// Each entry is "X?file": "N" or "B" selects the loader, the second character
 					// is skipped, and the rest is a file name under crt\. For example "B kok.crt"
 					// loads crt\kok.crt as Base64.
-					kisim1 = Sys.Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 1, 1);
-					kisim2 = Sys.Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 3, (DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i) ?? "").Length - 2);
-					if (System.String.CompareOrdinal(kisim1, "N") == 0)
+					sertifikaTipi = Sys.Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 1, 1);
+					sertifikaAdi = Sys.Copy(DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i), 3, (DataModule1.Units.DataModule1.DM1.SertifikaList.get_Strings(i) ?? "").Length - 2);
+					if (System.String.CompareOrdinal(sertifikaTipi, "N") == 0)
 					{
-						NoError = Kart.kokSertifikaDosyadanYukle(CrtDosyaAdi + kisim2);
+						NoError = Kart.kokSertifikaDosyadanYukle(CrtDosyaAdi + sertifikaAdi);
 					}
-					if (System.String.CompareOrdinal(kisim1, "B") == 0)
+					if (System.String.CompareOrdinal(sertifikaTipi, "B") == 0)
 					{
-						NoError = Kart.kokSertifikaBase64DosyadanYukle(CrtDosyaAdi + kisim2);
+						NoError = Kart.kokSertifikaBase64DosyadanYukle(CrtDosyaAdi + sertifikaAdi);
 					}
 					// A failed root certificate only sets olmayan. Signing or verifying still goes
 					// on, and only the logged message differs.
@@ -692,7 +686,7 @@ namespace formMain
 				}
 				finally
 				{
-					((TControl) formImzaDogrula.Units.formImzaDogrula.frmImzaDogrula).Free();
+					formImzaDogrula.Units.formImzaDogrula.frmImzaDogrula.Free();
 				}
 				if (DataModule1.Units.DataModule1.DM1.DogrulamaSonuc == 1)
 				{

@@ -27,11 +27,6 @@ namespace Borland.Vcl
 		tbsSeparator
 	}
 
-	public interface TControl
-	{
-		void Free();
-	}
-
 	public static class TControlHelper
 	{
 		public static void SetFocus(this Control AControl)
@@ -228,7 +223,7 @@ namespace Borland.Vcl
 		}
 	}
 
-	public class TCustomForm : Form, TControl
+	public class TCustomForm : Form
 	{
 		public struct __n42ae3995bb5a27f8201ec102
 		{
