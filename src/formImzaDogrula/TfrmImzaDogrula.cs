@@ -61,32 +61,32 @@ namespace formImzaDogrula
 		{
 			Edit1.Text = DataModule1.Units.DataModule1.DM1.DogrulananDosya;
 			Edit2.Text = DataModule1.Units.DataModule1.DM1.YazilacakDosya;
-			var tlistitem0 = ListView1.Items.Add();
-			tlistitem0.ImageIndex = 0;
-			tlistitem0.Caption = "İmzalayan";
-			tlistitem0.SubItems.Append(DataModule1.Units.DataModule1.DM1.imzalayan);
-			var tlistitem1 = ListView1.Items.Add();
-			tlistitem1.ImageIndex = 0;
-			tlistitem1.Caption = "İmzalayan e-Posta";
-			tlistitem1.SubItems.Append(DataModule1.Units.DataModule1.DM1.imzaEPosta);
-			var tlistitem2 = ListView1.Items.Add();
-			tlistitem2.ImageIndex = 0;
-			tlistitem2.Caption = "Kök İsim";
-			tlistitem2.SubItems.Append(DataModule1.Units.DataModule1.DM1.imzaKokIsim);
-			var tlistitem3 = ListView1.Items.Add();
-			tlistitem3.ImageIndex = 1;
-			tlistitem3.Caption = "İmza Amacı";
+			var imzalayanSatiri = ListView1.Items.Add();
+			imzalayanSatiri.ImageIndex = 0;
+			imzalayanSatiri.Caption = "İmzalayan";
+			imzalayanSatiri.SubItems.Append(DataModule1.Units.DataModule1.DM1.imzalayan);
+			var ePostaSatiri = ListView1.Items.Add();
+			ePostaSatiri.ImageIndex = 0;
+			ePostaSatiri.Caption = "İmzalayan e-Posta";
+			ePostaSatiri.SubItems.Append(DataModule1.Units.DataModule1.DM1.imzaEPosta);
+			var kokIsimSatiri = ListView1.Items.Add();
+			kokIsimSatiri.ImageIndex = 0;
+			kokIsimSatiri.Caption = "Kök İsim";
+			kokIsimSatiri.SubItems.Append(DataModule1.Units.DataModule1.DM1.imzaKokIsim);
+			var amacSatiri = ListView1.Items.Add();
+			amacSatiri.ImageIndex = 1;
+			amacSatiri.Caption = "İmza Amacı";
 			// Only the purpose field goes through UTF8Decode, so imzaAmac is held as UTF-8 while
 			// the other fields are shown as stored.
-			tlistitem3.SubItems.Append(Borland.Delphi.Units.System.UTF8Decode(DataModule1.Units.DataModule1.DM1.imzaAmac));
-			var tlistitem4 = ListView1.Items.Add();
-			tlistitem4.ImageIndex = 0;
-			tlistitem4.Caption = "Sertifika Seri No";
-			tlistitem4.SubItems.Append(DataModule1.Units.DataModule1.DM1.imzaSeriNo);
-			var tlistitem5 = ListView1.Items.Add();
-			tlistitem5.ImageIndex = 0;
-			tlistitem5.Caption = "İmza Zamanı";
-			tlistitem5.SubItems.Append(DataModule1.Units.DataModule1.DM1.imzaZamani);
+			amacSatiri.SubItems.Append(Borland.Delphi.Units.System.UTF8Decode(DataModule1.Units.DataModule1.DM1.imzaAmac));
+			var seriNoSatiri = ListView1.Items.Add();
+			seriNoSatiri.ImageIndex = 0;
+			seriNoSatiri.Caption = "Sertifika Seri No";
+			seriNoSatiri.SubItems.Append(DataModule1.Units.DataModule1.DM1.imzaSeriNo);
+			var zamanSatiri = ListView1.Items.Add();
+			zamanSatiri.ImageIndex = 0;
+			zamanSatiri.Caption = "İmza Zamanı";
+			zamanSatiri.SubItems.Append(DataModule1.Units.DataModule1.DM1.imzaZamani);
 			// The value 999 selects the "OCSP not active" message instead of a status code. Only
 			// 66 turns the label lime; the other codes keep its current colour.
 			if (DataModule1.Units.DataModule1.DM1.imzaOCSPSonucu != 999)
