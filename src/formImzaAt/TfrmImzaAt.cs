@@ -11,7 +11,7 @@ namespace formImzaAt
 	/// <summary>
 	/// Akıllı kart üzerinde imzalama işlemi yaptırmak istediğiniz sertifikanızı seçip imzalama işlemini belirlediniz -Tamam- butonu ile devam ediniz.
 	/// </summary>
-	[TUnitNameAttribute("formImzaAt")]
+	[TUnitName("formImzaAt")]
 	public class TfrmImzaAt : TForm
 	{
 		public TLabel Label1;
@@ -26,7 +26,7 @@ namespace formImzaAt
 		public TLabel Label3;
 		public TLabel Label4;
 
-		[TIdentifierAttribute("CreateNew")]
+		[TIdentifier("CreateNew")]
 		public TfrmImzaAt(Component AOwner, int Dummy = 0, TCustomForm.__n42ae3995bb5a27f8201ec102 FCreateInfo = default(TCustomForm.__n42ae3995bb5a27f8201ec102)) : base(AOwner, Dummy, FCreateInfo)
 		{
 		}

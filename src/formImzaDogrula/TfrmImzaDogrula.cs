@@ -10,7 +10,7 @@ namespace formImzaDogrula
 	/// <summary>
 	/// Imza dogrulama programı
 	/// </summary>
-	[TUnitNameAttribute("formImzaDogrula")]
+	[TUnitName("formImzaDogrula")]
 	public class TfrmImzaDogrula : TForm
 	{
 		public TGroupBox GroupBox1;
@@ -28,7 +28,7 @@ namespace formImzaDogrula
 		public TEdit Edit2;
 		public TLabel Label5;
 
-		[TIdentifierAttribute("CreateNew")]
+		[TIdentifier("CreateNew")]
 		public TfrmImzaDogrula(Component AOwner, int Dummy = 0, TCustomForm.__n42ae3995bb5a27f8201ec102 FCreateInfo = default(TCustomForm.__n42ae3995bb5a27f8201ec102)) : base(AOwner, Dummy, FCreateInfo)
 		{
 		}

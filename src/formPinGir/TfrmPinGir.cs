@@ -10,7 +10,7 @@ namespace formPinGir
 	/// <summary>
 	/// Ekrandaki rakemlara tıklayarak Pin numarasını hazırlayabilirsiniz, ya da klavyeden rakamları yazarakda işlemleri tamamlayabilirsiniz.
 	/// </summary>
-	[TUnitNameAttribute("formPinGir")]
+	[TUnitName("formPinGir")]
 	public class TfrmPinGir : TForm
 	{
 		public TLabel Label1;
@@ -41,7 +41,7 @@ namespace formPinGir
 		public TBevel Bevel11;
 		public TImage Image1;
 
-		[TIdentifierAttribute("CreateNew")]
+		[TIdentifier("CreateNew")]
 		public TfrmPinGir(Component AOwner, int Dummy = 0, TCustomForm.__n42ae3995bb5a27f8201ec102 FCreateInfo = default(TCustomForm.__n42ae3995bb5a27f8201ec102)) : base(AOwner, Dummy, FCreateInfo)
 		{
 		}

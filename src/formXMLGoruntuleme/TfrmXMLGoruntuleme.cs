@@ -7,7 +7,7 @@ using DataModule1.Units;
 
 namespace formXMLGoruntuleme
 {
-	[TUnitNameAttribute("formXMLGoruntuleme")]
+	[TUnitName("formXMLGoruntuleme")]
 	public class TfrmXMLGoruntuleme : TForm
 	{
 		public TStatusBar StatusBar1;
@@ -18,7 +18,7 @@ namespace formXMLGoruntuleme
 		public TBitBtn BitBtn1;
 		public TMemo Memo1;
 
-		[TIdentifierAttribute("CreateNew")]
+		[TIdentifier("CreateNew")]
 		public TfrmXMLGoruntuleme(Component AOwner, int Dummy = 0, TCustomForm.__n42ae3995bb5a27f8201ec102 FCreateInfo = default(TCustomForm.__n42ae3995bb5a27f8201ec102)) : base(AOwner, Dummy, FCreateInfo)
 		{
 		}
