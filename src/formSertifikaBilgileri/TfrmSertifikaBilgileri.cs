@@ -82,10 +82,8 @@ namespace formSertifikaBilgileri
 			else
 			{
 				kimza.slotSayisiAl();
-				int tva;
-				tva = DM1.SertifikaList.Count - 1;
 				dk = 0;
-				while (dk <= tva)
+				while (dk < DM1.SertifikaList.Count)
 				{
 					sSertifikaTipi = Borland.Delphi.Units.System.Copy(DM1.SertifikaList.get_Strings(dk), 1, 1);
 					sSertifikaAdi = Borland.Delphi.Units.System.Copy(DM1.SertifikaList.get_Strings(dk), 3, (DM1.SertifikaList.get_Strings(dk)?.Length ?? 0) - 2);
@@ -123,9 +121,9 @@ namespace formSertifikaBilgileri
 					else
 					{
 						Image1.Visible = false;
-						// In VCL, TColor 255 is pure red. Since the form is created fresh each
-						// time, the colour never needs resetting.
-						Label1.Font.Color = (TColor)255;
+						// Since the form is created fresh each time, the colour never needs
+						// resetting.
+						Label1.Font.Color = TColor.clRed;
 						Label1.Caption = "İmza geçersiz!";
 					}
 					lsItem = ListView1.Items.Add();
@@ -178,9 +176,8 @@ namespace formSertifikaBilgileri
 					lsItem = ListView1.Items.Add();
 					lsItem.ImageIndex = 1;
 					lsItem.Caption = "Anahtar Kullanımı";
-					// The key-usage text is cast to AnsiString and decoded as UTF-8 before
-					// display.
-					lsItem.SubItems.Append(Borland.Delphi.Units.System.UTF8Decode((AnsiString)kimza.sertifikaKullanimAmaciAl((short)DM1.SlotId, (short)DM1.CertNo)));
+					// The key-usage text is decoded as UTF-8 before display.
+					lsItem.SubItems.Append(Borland.Delphi.Units.System.UTF8Decode(kimza.sertifikaKullanimAmaciAl((short)DM1.SlotId, (short)DM1.CertNo)));
 					lsItem = ListView1.Items.Add();
 					lsItem.ImageIndex = 0;
 					lsItem.Caption = "İlke Numarası";

@@ -93,10 +93,8 @@ namespace formSertifikalar
 			else
 			{
 				ssSlotSayisi = kimza.slotSayisiAl();
-				int tva;
-				tva = DM1.SertifikaList.Count - 1;
 				I = 0;
-				while (I <= tva)
+				while (I < DM1.SertifikaList.Count)
 				{
 					// Copy is 1-based. The first character is the type, the second is skipped, and
 					// the rest is the file name under crt\: a 10-character entry gives an
@@ -114,10 +112,8 @@ namespace formSertifikalar
 					}
 					I++;
 				}
-				int tvb;
-				tvb = ssSlotSayisi - 1;
 				J = 0;
-				while (J <= tvb)
+				while (J < ssSlotSayisi)
 				{
 					// Each slot is tried in turn, and a slot whose session does not open adds no
 					// rows.
@@ -125,10 +121,8 @@ namespace formSertifikalar
 					if (sLSonuc == kimza.ISLEM_TAMAM)
 					{
 						ssSertifikaSayisi = kimza.sertifikaSayisiAl((short)J);
-						int tvc;
-						tvc = ssSertifikaSayisi - 1;
 						dk = 0;
-						while (dk <= tvc)
+						while (dk < ssSertifikaSayisi)
 						{
 							lsItem = ListView1.Items.Add();
 							lsItem.Caption = kimza.sertifikaSahibiIsimAl((short)J, (short)dk);
