@@ -387,7 +387,7 @@ namespace formMain
 			ActiveX_IMZA_APILib.KartImzaP11Class Kart;
 			short NoError;  //Yapilan fonksiyonun sonucu
 			int imzaBoyut;
-			object baglanti;  //imza datasi
+			object imzaVerisi;
 			string kokIsim;
 			string ilkeNo;
 			string imzaZaman;
@@ -480,13 +480,13 @@ namespace formMain
 						MesajKonsol.Lines.Append("İmza Boyutu: " + SysUtils.IntToStr(imzaBoyut));
 						// ! Imza Yapma yontemlerinden birisi olan (Tek basina Imza) imza ciktisini
 						// ! bellek icinde tutma ve bunu dosyaya yazma tercihi
-						baglanti = Kart.imzayiAl_VarOut();
+						imzaVerisi = Kart.imzayiAl_VarOut();
 						// ! Belleğin içinde tuttuğumuz imzayı alırız
 						NoError = Kart.bellektekiImzayiDosyayaYaz(Edit2.Text);
 						// Imzayi dosyaya kaydeder
 						imzalandiMi = (imzaBoyut > 0) && (NoError == Kart.ISLEM_TAMAM);
 						//---------------------------------------- imzadaki bilgileri alma ---
-						imzaZaman = Kart.imzadanOlusturmaZamaniAl(baglanti);
+						imzaZaman = Kart.imzadanOlusturmaZamaniAl(imzaVerisi);
 						if (System.String.CompareOrdinal(imzaZaman, "") != 0)
 						{
 							MesajKonsol.Lines.Append("İmza oluşturma zamanı: " + imzaZaman);
@@ -495,7 +495,7 @@ namespace formMain
 						{
 							MesajKonsol.Lines.Append("İmzadan oluşturma zamanı alınamadı. Neden: " + SysUtils.IntToStr(Kart.hataDetayNumarasiAl()));
 						}
-						imzadaSertifikaBaslik = Kart.imzadanSertifikaSahibiIsimAl(baglanti);
+						imzadaSertifikaBaslik = Kart.imzadanSertifikaSahibiIsimAl(imzaVerisi);
 						{
 							if (System.String.CompareOrdinal(imzadaSertifikaBaslik, "") != 0)
 							{
@@ -507,7 +507,7 @@ namespace formMain
 							}
 						}
 						// ! Imza bellekte ise Imza Tek Basina Dogrulama
-						NoError = Kart.imzaTekBasinaDogrula_VarInp(baglanti);
+						NoError = Kart.imzaTekBasinaDogrula_VarInp(imzaVerisi);
 						if (NoError == Kart.DOGRULAMA_SONUCU_IMZA_GECERLI)
 						{
 							MesajKonsol.Lines.Append("Doğrulama Sonucu imza geçerli.");
@@ -643,7 +643,7 @@ namespace formMain
 		{
 			ActiveX_IMZA_APILib.KartImzaP11Class Kart;
 			short NoError;
-			object baglanti;  //imza datasi
+			object imzaVerisi;
 			UntSignaXSettings.TSignaXSettings Ay;
 			
 			MesajKonsol.Lines.Clear();
@@ -655,27 +655,27 @@ namespace formMain
 			Ay.Oku();
 			KokSertifikalariYukle(Kart);
 			// ! Imzali dosyanin icerigi, Imzala'daki imzayiAl_VarOut gibi imza olarak verilir
-			baglanti = System.IO.File.ReadAllBytes(Edit1.Text);
-			NoError = Kart.imzaTekBasinaDogrula_VarInp(baglanti);
+			imzaVerisi = System.IO.File.ReadAllBytes(Edit1.Text);
+			NoError = Kart.imzaTekBasinaDogrula_VarInp(imzaVerisi);
 			if (NoError == Kart.DOGRULAMA_SONUCU_IMZA_GECERLI)
 			{
 				MesajKonsol.Lines.Append("Doğrulama Sonucu imza geçerli.");
 				DataModule1.Units.DataModule1.DM1.DogrulananDosya = Edit1.Text;
 				DataModule1.Units.DataModule1.DM1.YazilacakDosya = Edit2.Text;
-				DataModule1.Units.DataModule1.DM1.imzalayan = Kart.imzadanSertifikaSahibiIsimAl(baglanti);
+				DataModule1.Units.DataModule1.DM1.imzalayan = Kart.imzadanSertifikaSahibiIsimAl(imzaVerisi);
 				MesajKonsol.Lines.Append("İmza sertifika sahibi: " + DataModule1.Units.DataModule1.DM1.imzalayan);
-				DataModule1.Units.DataModule1.DM1.imzaEPosta = Kart.imzadanSertifikaSahibiEPostaAdresiAl(baglanti);
-				DataModule1.Units.DataModule1.DM1.imzaKokIsim = Kart.imzadanSertifikaKokIsimAl(baglanti);
+				DataModule1.Units.DataModule1.DM1.imzaEPosta = Kart.imzadanSertifikaSahibiEPostaAdresiAl(imzaVerisi);
+				DataModule1.Units.DataModule1.DM1.imzaKokIsim = Kart.imzadanSertifikaKokIsimAl(imzaVerisi);
 				MesajKonsol.Lines.Append("Sertifika Kök İsim: " + DataModule1.Units.DataModule1.DM1.imzaKokIsim);
-				DataModule1.Units.DataModule1.DM1.imzaAmac = Kart.imzadanSertifikaKullanimAmaciAl(baglanti);
-				DataModule1.Units.DataModule1.DM1.imzaSeriNo = Kart.imzadanSertifikaninSeriNumarasiniAl(baglanti);
-				DataModule1.Units.DataModule1.DM1.imzaZamani = Kart.imzadanOlusturmaZamaniAl(baglanti);
+				DataModule1.Units.DataModule1.DM1.imzaAmac = Kart.imzadanSertifikaKullanimAmaciAl(imzaVerisi);
+				DataModule1.Units.DataModule1.DM1.imzaSeriNo = Kart.imzadanSertifikaninSeriNumarasiniAl(imzaVerisi);
+				DataModule1.Units.DataModule1.DM1.imzaZamani = Kart.imzadanOlusturmaZamaniAl(imzaVerisi);
 				MesajKonsol.Lines.Append("İmza oluşturma zamanı: " + DataModule1.Units.DataModule1.DM1.imzaZamani);
 				// 999: OCSP is off in SignaxSet.ini, and the verification form says so.
 				DataModule1.Units.DataModule1.DM1.imzaOCSPSonucu = 999;
 				if (Ay.OCSPAktif)
 				{
-					DataModule1.Units.DataModule1.DM1.imzaOCSPSonucu = Kart.imzadanSertifikaOCSPSorgusuYap(baglanti);
+					DataModule1.Units.DataModule1.DM1.imzaOCSPSonucu = Kart.imzadanSertifikaOCSPSorgusuYap(imzaVerisi);
 					MesajKonsol.Lines.Append("OCSP sonucu: " + SysUtils.IntToStr(DataModule1.Units.DataModule1.DM1.imzaOCSPSonucu));
 				}
 				DataModule1.Units.DataModule1.DM1.DogrulamaSonuc = 0;
@@ -690,7 +690,7 @@ namespace formMain
 				}
 				if (DataModule1.Units.DataModule1.DM1.DogrulamaSonuc == 1)
 				{
-					NoError = Kart.imzadanOrijinalVeriyiDosyayaYaz(baglanti, Edit2.Text);
+					NoError = Kart.imzadanOrijinalVeriyiDosyayaYaz(imzaVerisi, Edit2.Text);
 					if (NoError == Kart.ISLEM_TAMAM)
 					{
 						MesajKonsol.Lines.Append("Belge yazıldı: " + Edit2.Text);
