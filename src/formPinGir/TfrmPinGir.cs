@@ -73,7 +73,7 @@ namespace formPinGir
 		/// </summary>
 		public void BitBtn11Click(object Sender)
 		{
-			byte po1 = (byte)EditPassword.SelStart;
+			byte imlecKonumu = (byte)EditPassword.SelStart;
 			if (EditPassword.SelStart > 0)
 			{
 				EditPassword.Text = Borland.Delphi.Units.System.Copy(EditPassword.Text, 1, EditPassword.SelStart - 1) +
@@ -81,7 +81,7 @@ namespace formPinGir
 			}
 
 			EditPassword.SetFocus();
-			EditPassword.SelStart = po1 - 1;
+			EditPassword.SelStart = imlecKonumu - 1;
 			EditPassword.SelLength = 0;
 		}
 
